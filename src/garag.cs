@@ -188,6 +188,9 @@ public class garag : MonoBehaviour
 		
 		slowing = PlayerPrefs.GetFloat("slowing_" + indexCar.ToString() );
 		
+		// The sound button's choice reaches every sound of every level: 0 plays, 1 mutes.
+		AudioListener.volume = 1 - PlayerPrefs.GetInt("sound");
+		
 		
 		if(Input.GetKey(KeyCode.Escape))
 		{
@@ -1184,8 +1187,8 @@ public class garag : MonoBehaviour
 
 		
 		// A sound value of 0 shows the "on" button, and tapping it stores 1. A value of 1 shows
-		// the "off" button, and tapping it stores 0. The meaning of the stored value is read
-		// elsewhere.
+		// the "off" button, and tapping it stores 0. Update hands the stored value on to the
+		// listener's volume.
 		if(PlayerPrefs.GetInt("sound") == 0)
 		{
 			if(GUI.Button(new Rect(Screen.width*0.01f,Screen.height*0.005f, Screen.width/(10 + 12), Screen.height/(10+7) ), "", soundOn))
