@@ -129,7 +129,7 @@ public static class Levels
 		car.transform.localEulerAngles = new Vector3 (0, 90, 0);
 		car.AddComponent<Rigidbody> ().mass = 1200;
 		car.AddComponent<Collider> ();
-		car.AddComponent<AudioSource> ();
+		car.AddComponent<AudioSource> ().volume = 0;
 		VehicleControl control = car.AddComponent<VehicleControl> ();
 		control.human = human;
 		control.idCar = id;

@@ -103,9 +103,10 @@ public class finish : MonoBehaviour
 						PlayerPrefs.SetFloat ("playerExperience", playerExperience);
 					}
 	
-					// The gap pays whole rounded seconds. For a first win with 3 good and 1
-					// excellent shifts, a 2 s gap and moneyLevel 1: 150 + 100 + 200 + 1000 = 1450.
-					amountMoney = VehicleControl.GoodsSwitching * 50 + VehicleControl.ExcellentSwitching * 100 + Mathf.Round (timerSlow * 10.0f / 10.0f) * 100 * moneyLevel + PrizeRace;
+					// The gap pays what the summary shows for it, 100 $ a second times moneyLevel,
+					// rounded to whole dollars. For a first win with 3 good and 1 excellent shifts,
+					// a 1.23 s gap and moneyLevel 1: 150 + 100 + 123 + 1000 = 1373.
+					amountMoney = VehicleControl.GoodsSwitching * 50 + VehicleControl.ExcellentSwitching * 100 + Mathf.Round (timerSlow * 10.0f / 10.0f * 100 * moneyLevel) + PrizeRace;
 
 					playerMoney += Mathf.RoundToInt (amountMoney);
 					PlayerPrefs.SetInt ("playerMoney", playerMoney);

@@ -143,11 +143,11 @@ public class GarageTests
 	[Fact]
 	public void G6_experience_raises_the_player_level_and_the_bars_show_both_levels ()
 	{
-		Play.Level ("garag");
-		PlayerPrefs.SetFloat ("playerExperience", 1300);
-		PlayerPrefs.SetInt ("upgradesLVL", 9);
-		Engine.Load ("garag");
-		Engine.Frames (3);
+		Play.Level ("garag", () => {
+			PlayerPrefs.SetFloat ("playerExperience", 1300);
+			PlayerPrefs.SetInt ("upgradesLVL", 9);
+		});
+		Engine.Frames (2);
 		Assert.Equal (2, PlayerPrefs.GetInt ("playerLVL"));
 		Assert.Equal (50, PlayerPrefs.GetFloat ("playerExperience"));
 		Assert.True (Play.Shows ("- 0.5 -") && Play.Shows ("- 2 -"));

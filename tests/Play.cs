@@ -7,9 +7,12 @@ using Xunit;
 // Drives the example's levels through the stand-in's frame loop, clicking where the game drew.
 static class Play
 {
-	public static void Level (string level)
+	// A new game, with the saved preferences that setup makes, in that level after its first frame.
+	public static void Level (string level, System.Action setup = null)
 	{
 		Engine.Reset ();
+		if (setup != null)
+			setup ();
 		Levels.Start (level);
 		Engine.Frame ();
 	}
