@@ -24,7 +24,7 @@ namespace UnityEngine
 
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 
-		public override bool Equals (object o) { return o is Object other && this == other; }
+		public override bool Equals (object o) { return ReferenceEquals (this, o); }
 
 		public override int GetHashCode () { return base.GetHashCode (); }
 
