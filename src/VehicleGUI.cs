@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The player's race HUD, on the player car: the gear-up and nitro buttons that VehicleControl
-/// reads through nitroB and gearstUP, the car's speed, RPM and gear, the distances to the finish,
-/// and how well the last shift went. finish.cs disables it once a car crosses.
+/// reads through nitroB and gearstUP, the slowing button that slows time, the car's speed, RPM and
+/// gear, the distances to the finish, and how well the last shift went. finish.cs disables it once
+/// a car crosses, and time runs at normal speed again.
 /// </summary>
 public class VehicleGUI : MonoBehaviour
 {
@@ -16,6 +17,7 @@ public class VehicleGUI : MonoBehaviour
 	
 	private VehicleControl car;
 	private float nitroTime;
+	private float slowingTime;
 	private float switchingTime;
 	
 	void Start ()
@@ -28,6 +30,8 @@ public class VehicleGUI : MonoBehaviour
 		
 		// The garage sells nitro as "+2.5 sec" a level.
 		nitroTime = 2.5f * PlayerPrefs.GetFloat ("nitro_" + PlayerPrefs.GetInt ("indexCar"));
+		// and slowing as "+3 sec" a level.
+		slowingTime = 3 * PlayerPrefs.GetFloat ("slowing_" + PlayerPrefs.GetInt ("indexCar"));
 		switchingTime = 0;
 		
 		nitroB = false;
@@ -40,6 +44,13 @@ public class VehicleGUI : MonoBehaviour
 			nitroTime -= Time.deltaTime;
 			if (nitroTime <= 0) {
 				nitroB = false;
+			}
+		}
+		
+		if (Time.timeScale < 1) {
+			slowingTime -= Time.deltaTime;
+			if (slowingTime <= 0) {
+				Time.timeScale = 1;
 			}
 		}
 		
@@ -64,6 +75,10 @@ public class VehicleGUI : MonoBehaviour
 			nitroB = true;
 		}
 		
+		if (GUI.Button (new Rect (Screen.width / 4, Screen.height / 1.45f, Screen.width / 5, Screen.height / 5), "slowing", button) && slowingTime > 0) {
+			Time.timeScale = 0.5f;
+		}
+		
 		GUI.Label (new Rect (Screen.width / 40, Screen.height / 20, 150, 50), Mathf.Round (car.speed) + " km/h", textInfo);
 		GUI.Label (new Rect (Screen.width / 40, Screen.height / 10, 150, 50), Mathf.Round (car.motorRPM) + " rpm", textInfo);
 		GUI.Label (new Rect (Screen.width / 40, Screen.height / 6.5f, 150, 50), "gear " + car.currentGear, textInfo);
@@ -77,5 +92,10 @@ public class VehicleGUI : MonoBehaviour
 			textSwitching.normal.textColor = Color.green;
 			GUI.Label (new Rect (Screen.width / 2.8f, Screen.height / 3, Screen.width / 2, Screen.height / 4), "good", textSwitching);
 		}
+	}
+	
+	void OnDisable ()
+	{
+		Time.timeScale = 1;
 	}
 }

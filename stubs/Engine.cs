@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the host's side, kept small. It holds the objects of the level,
-// runs a frame (Start, FixedUpdate, Update, OnWillRenderObject for each enabled camera, OnGUI,
+// runs a frame of 0.02 s of real time, with game time following Time.timeScale (Start, FixedUpdate
+// once per 0.02 s of game time, Update, OnWillRenderObject for each enabled camera, OnGUI,
 // OnDrawGizmos while not playing), takes the host's key, axis, click and trigger input, and
 // records what OnGUI drew and what the game asked of the application.
 using System;
@@ -18,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroying = new List<Object> ();
 		internal static string levelToLoad;
 		static int starts;
+		static float fixedDue;
 
 		/// <summary>The host composes the named level here; its objects are made by then.</summary>
 		public static Action<string> levels;
@@ -30,13 +32,15 @@ namespace UnityEngine
 
 		public static IReadOnlyDictionary<string, object> prefs { get { return PlayerPrefs.values; } }
 
-		/// <summary>Forgets what lives across levels: preferences, requests, time and the listener's volume.</summary>
+		/// <summary>Forgets what lives across levels: preferences, requests, time, its scale and the listener's volume.</summary>
 		public static void Reset ()
 		{
 			PlayerPrefs.values.Clear ();
 			requests.Clear ();
 			Input.axes.Clear ();
 			Time.time = 0;
+			Time.timeScale = 1;
+			fixedDue = 0;
 			AudioListener.volume = 1;
 			Application.isPlaying = true;
 		}
@@ -55,7 +59,7 @@ namespace UnityEngine
 
 		public static void Frame ()
 		{
-			Time.deltaTime = Time.fixedDeltaTime;
+			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			int before;
@@ -63,7 +67,9 @@ namespace UnityEngine
 				before = starts;
 				Send (null);
 			} while (starts != before);
-			Send ("FixedUpdate");
+			// A little slack, so that two half steps make a whole one.
+			for (fixedDue += Time.deltaTime; fixedDue > Time.fixedDeltaTime - 1e-5f; fixedDue -= Time.fixedDeltaTime)
+				Send ("FixedUpdate");
 			Send ("Update");
 			foreach (GameObject go in objects.ToArray ()) {
 				Camera cam = go.camera;
@@ -130,6 +136,12 @@ namespace UnityEngine
 			requests.Add (request);
 			if (requested != null)
 				requested (request);
+		}
+
+		internal static void Disabled (MonoBehaviour script)
+		{
+			if (script.gameObject.activeInHierarchy)
+				Invoke (script, "OnDisable", null);
 		}
 
 		static void Send (string message)

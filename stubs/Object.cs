@@ -125,7 +125,17 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		bool isEnabled = true;
+
+		public bool enabled {
+			get { return isEnabled; }
+			set {
+				bool disabling = isEnabled && !value;
+				isEnabled = value;
+				if (disabling && this is MonoBehaviour script && script.started)
+					Engine.Disabled (script);
+			}
+		}
 	}
 
 	public class MonoBehaviour : Behaviour

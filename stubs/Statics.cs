@@ -12,6 +12,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; internal set; } = 0.02f;
 		public static float timeSinceLevelLoad { get; internal set; }
+		public static float timeScale { get; set; } = 1;
 	}
 
 	public enum KeyCode { None, C, Escape }

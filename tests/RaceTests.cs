@@ -162,6 +162,37 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void R5_slowing_halves_time_for_its_bought_seconds_and_ends_with_the_race ()
+	{
+		Play.Level ("track_1", () => PlayerPrefs.SetFloat ("slowing_0", 1));
+		VehicleControl car = Car ("car_0");
+		Play.Press ("slowing");
+		Assert.Equal (0.5f, Time.timeScale);
+		car.motorRPM = 1000;
+		int steps = 0;
+		for (int i = 0; i < 10; i++) {
+			float before = car.motorRPM;
+			Engine.Frame ();
+			if (car.motorRPM != before)
+				steps++;
+		}
+		Assert.Equal (5, steps);
+		Engine.Frames (280);
+		Assert.Equal (0.5f, Time.timeScale);
+		Engine.Frames (20);
+		Assert.Equal (1, Time.timeScale);
+
+		Play.Level ("track_1");
+		Play.Press ("slowing");
+		Assert.Equal (1, Time.timeScale);
+
+		Play.Level ("track_1", () => PlayerPrefs.SetFloat ("slowing_0", 1));
+		Play.Press ("slowing");
+		Cross ("car_0");
+		Assert.Equal (1, Time.timeScale);
+	}
+
+	[Fact]
 	public void R6_the_bot_shifts_past_its_rpm_and_speed_thresholds ()
 	{
 		Play.Level ("track_1");
