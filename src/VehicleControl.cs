@@ -91,8 +91,8 @@ public class VehicleControl : MonoBehaviour {
     GameObject[] Particle = new GameObject[4];
 	
 	/// <summary>
-	/// Divides tyre stiffness in FixedUpdate, so a larger value gives looser tyres. Values above 3
-	/// also switch on smoke on the rear wheels.
+	/// Divides tyre stiffness in FixedUpdate, taken as at least 1, so a larger value gives looser
+	/// tyres. Values above 3 also switch on smoke on the rear wheels.
 	/// </summary>
 	private float brackF; // For braking stuff
 	WheelData[] wheels; // Array with wheels data
@@ -443,9 +443,12 @@ public class VehicleControl : MonoBehaviour {
                 // Scoring reads currentGear before ShiftUp increments it, so this order must stay.
                 // Clearing the flag makes one press give one shift.
                 VehicleGUI.gearstUP = false;
-                ShiftUp();
-                // This runs even when ShiftUp refused because the car was already in top gear.
-                torque = torque + (speed / (currentGear - 1));
+                // In top gear ShiftUp refuses, and no torque is added.
+                if (currentGear < gears.Length - 1)
+                {
+                    ShiftUp();
+                    torque = torque + (speed / (currentGear - 1));
+                }
             }
     
         }
@@ -601,11 +604,11 @@ public class VehicleControl : MonoBehaviour {
 			wfr.asymptoteSlip = 20.0f;
             // Rewritten every step, replacing the values set in Start. For example, 0.1 / 3 ≈
             // 0.033 and 0.1 / 1 = 0.1.
-            wfr.stiffness = (stiffness / brackF); // Smooth out the ride on slopes
+            wfr.stiffness = (stiffness / Mathf.Max(brackF, 1)); // Smooth out the ride on slopes
 			col.forwardFriction = wfr;
 			
 			wfr = col.sidewaysFriction;
-            wfr.stiffness = (stiffness / brackF); // Smooth out the ride on slopes
+            wfr.stiffness = (stiffness / Mathf.Max(brackF, 1)); // Smooth out the ride on slopes
 			col.sidewaysFriction = wfr;
 
             // Keeping track of it's rotation

@@ -145,11 +145,11 @@ public class finish : MonoBehaviour
 	{
 		finishB = true;
 				
-		if (col.tag == "Player" && finishCar != 2) {
+		if (col.tag == "Player" && finishCar == 0) {
 			finishCar = 1;
 			timerSlowB = true;
 		}
-		if (col.tag == "bot" && finishCar !=1) {
+		if (col.tag == "bot" && finishCar == 0) {
 			finishCar = 2;
 			timerSlowB = true;
 		}

@@ -549,7 +549,7 @@ public class garag : MonoBehaviour
 				{
 					// Both money and technical level are checked only at confirm time, not when
 					// the dialog opens.
-					if(playerMoney >= priceCar[indexCar] && indikatorUp  >= 0.6f )
+					if(BuyCar == 0 && playerMoney >= priceCar[indexCar] && indikatorUp  >= 0.6f )
 					{
 						
 						click.Play();
@@ -1088,8 +1088,8 @@ public class garag : MonoBehaviour
 			{
 				if(GUI.Button(new Rect(Screen.width/1.55f,Screen.height/1.39f, Screen.width/5, Screen.height/(10+4) ),"buy", button))
 				{
-					// Money is checked before the confirm dialog opens, and "yes" below deducts
-					// priceUp without checking again.
+					// Money is checked before the confirm dialog opens, and again at "yes" below,
+					// since another kind with a higher price may be selected in between.
 					if(playerMoney >= priceUp)
 					{
 						click.Play();
@@ -1101,7 +1101,7 @@ public class garag : MonoBehaviour
 				{
 					GUI.Box(new Rect( Screen.width/10,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"Buy upgrades for "+  priceUp  +" $ ?", buyBox);
 					
-					if(GUI.Button(new Rect(Screen.width/7,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+					if(GUI.Button(new Rect(Screen.width/7,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button) && playerMoney >= priceUp)
 					{
 						click.Play();
 						

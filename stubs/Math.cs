@@ -137,6 +137,8 @@ namespace UnityEngine
 
 		public static float Abs (float f) { return Math.Abs (f); }
 
+		public static float Max (float a, float b) { return Math.Max (a, b); }
+
 		public static float MoveTowards (float current, float target, float maxDelta)
 		{
 			return Abs (target - current) <= maxDelta ? target : current + Math.Sign (target - current) * maxDelta;

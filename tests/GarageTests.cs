@@ -63,6 +63,14 @@ public class GarageTests
 		Play.Press ("buy");
 		Play.Press ("no");
 		Assert.False (Play.Shows ("Buy car for 10000 $ ?"));
+
+		// The arrows still turn while the dialog is open; "yes" on an owned car charges nothing.
+		Play.Press ("buy");
+		Play.Press ("", "selectCarL");
+		PlayerPrefs.SetInt ("playerMoney", 6000);
+		PlayerPrefs.SetInt ("upgradesLVL", 22);
+		Play.Press ("yes");
+		Assert.Equal (new[] { 6000, 2 }, new[] { PlayerPrefs.GetInt ("playerMoney"), PlayerPrefs.GetInt ("boughtCar") });
 	}
 
 	[Fact]
@@ -138,6 +146,14 @@ public class GarageTests
 		Play.Press ("yes");
 		Assert.Equal (new[] { 1f, 1f, 0.6f }, new[] { PlayerPrefs.GetFloat ("nitro_0"), PlayerPrefs.GetFloat ("slowing_0"), PlayerPrefs.GetFloat ("torqueSUM_0") });
 		Assert.Equal (5, PlayerPrefs.GetInt ("upgradesLVL"));
+
+		// "yes" pays the price of the kind shown then, and only with the money for it.
+		PlayerPrefs.SetInt ("playerMoney", 600);
+		Play.Press ("", "clearButton", 2);
+		Play.Press ("buy");
+		Play.Press ("", "clearButton", 4);
+		Play.Press ("yes");
+		Assert.Equal (new[] { 600f, 1f }, new[] { PlayerPrefs.GetInt ("playerMoney"), PlayerPrefs.GetFloat ("nitro_0") });
 	}
 
 	[Fact]

@@ -99,6 +99,8 @@ public class RaceTests
 			w.rpm = 500;
 		Engine.Frame ();
 		Assert.Equal (0.05f * 500 * 9, car.motorRPM, 3);
+		// Standing still, the tyres keep the stiffness set on the car.
+		Assert.All (Wheels ("car_0"), w => Assert.Equal (0.1f, w.forwardFriction.stiffness));
 		// Two steps toward 20 * 9 * 0.6 (efficiency below 250 rpm): 10.8, then 10.8 * 0.9 + 10.8.
 		Assert.All (Wheels ("car_0"), w => Assert.Equal (w.transform.localPosition.z < 0 ? 20.52f : 0, w.motorTorque, 3));
 		Assert.Equal (0.04f, Play.Get<AudioSource> ("car_0").volume, 4);
@@ -140,6 +142,12 @@ public class RaceTests
 		Play.Press ("gear up");
 		Assert.Equal (new[] { 4, 1, 1 }, new[] { car.currentGear, VehicleControl.ExcellentSwitching, VehicleControl.GoodsSwitching });
 		Assert.False (Play.Shows ("good") || Play.Shows ("excellent"));
+
+		// In top gear a press neither shifts nor adds torque.
+		Play.Press ("gear up");
+		float top = car.torque;
+		Play.Press ("gear up");
+		Assert.Equal (new[] { 5f, top }, new[] { car.currentGear, car.torque });
 	}
 
 	[Fact]
