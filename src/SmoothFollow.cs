@@ -46,8 +46,6 @@ public class SmoothFollow : MonoBehaviour {
 		// A fixed world-space offset that does not turn with the car.
 		Vector3 pos = new Vector3(factorDis,height,-distance);
 		
-		Vector3 xxx = pos +  target[indexCar].position;
-		
-		transform.position = xxx;
+		transform.position = pos + target[indexCar].position;
 	}
 }
