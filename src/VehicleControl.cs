@@ -534,7 +534,7 @@ public class VehicleControl : MonoBehaviour {
 
 
         // Smooth torque
-        wantedRPM = (5500) * accel * 0.1f + wantedRPM * 0.9f;
+        wantedRPM = 5500 * accel * 0.1f + wantedRPM * 0.9f;
 		
 		float rpm = 0;
 		int motorizedWheels = 0;
@@ -578,9 +578,9 @@ public class VehicleControl : MonoBehaviour {
 				}
 			} else {
                     if (accel == 0)
-                        col.brakeTorque = col.brakeTorque = 200; // Engine drag
+                        col.brakeTorque = 200; // Engine drag
                     else
-                        col.brakeTorque = col.brakeTorque = 1.0f;
+                        col.brakeTorque = 1.0f;
 
                 if (speed > 1)
                 {
