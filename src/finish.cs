@@ -195,14 +195,12 @@ public class finish : MonoBehaviour
 			// textInfo is shared and restyled by each block, so every block sets size and colour
 			// before it draws.
 			if (finishCar == 1) {
-				Color colorNew2 = new Color (0.7f, 0.7f, 0.7f);
-				textInfo.normal.textColor = colorNew2;
+				textInfo.normal.textColor = new Color (0.7f, 0.7f, 0.7f);
 				textInfo.fontSize = Screen.width / 30;
 				textInfo.fontStyle = FontStyle.Bold;
 				GUI.Label (new Rect (Screen.width / 6, Screen.height / 8, 150, 50), "You win...", textInfo);
 				
-				Color colorNew3 = new Color (0.9f, 0.9f, 0.9f);
-				textInfo.normal.textColor = colorNew3;
+				textInfo.normal.textColor = new Color (0.9f, 0.9f, 0.9f);
 				textInfo.fontSize = Screen.width / 35;
 				textInfo.fontStyle = FontStyle.Normal;
 				// The gap is shown to three decimals, so 1.23456 becomes 1.235.
@@ -211,22 +209,19 @@ public class finish : MonoBehaviour
 			}
 
 			if (finishCar == 2) {
-				Color colorNew4 = new Color (0.7f, 0.7f, 0.7f);
-				textInfo.normal.textColor = colorNew4;
+				textInfo.normal.textColor = new Color (0.7f, 0.7f, 0.7f);
 				textInfo.fontSize = Screen.width / 30;
 				textInfo.fontStyle = FontStyle.Bold;
 				GUI.Label (new Rect (Screen.width / 6, Screen.height / 8, 150, 50), "You lose...", textInfo);
 
-				Color colorNew5 = new Color (0.9f, 0.9f, 0.9f);
-				textInfo.normal.textColor = colorNew5;
+				textInfo.normal.textColor = new Color (0.9f, 0.9f, 0.9f);
 				textInfo.fontSize = Screen.width / 35;
 				textInfo.fontStyle = FontStyle.Normal;
 				GUI.Label (new Rect (Screen.width / 2, Screen.height / 2.88f, 150, 50), "-" + Mathf.Round (timerSlow * 1000) / 1000 + " s.", textInfo);
 				GUI.Label (new Rect (Screen.width / 1.45f, Screen.height / 2.88f, 150, 50), "0 $", textInfo);
 			}
 		
-			Color colorNew = new Color (0.9f, 0.9f, 0.9f);
-			textInfo.normal.textColor = colorNew;
+			textInfo.normal.textColor = new Color (0.9f, 0.9f, 0.9f);
 			textInfo.fontSize = Screen.width / 35;
 			textInfo.fontStyle = FontStyle.Normal;
 			GUI.Label (new Rect (Screen.width / 6, Screen.height / 4.5f, 150, 50), "Length of stay :", textInfo);
