@@ -1065,13 +1065,11 @@ public class garag : MonoBehaviour
 			textDescription.fontSize = Screen.width/70;
 			GUI.Label(new Rect(Screen.width/1.55f, Screen.height/1.84f, 100, 30), "" + discription2, textDescription);
 			
-			descr = new Color(0.2f, 0.3f, 0.35f);
 			textDescription.normal.textColor = descr;
 			
 			textDescription.fontSize = Screen.width/60;
-			GUI.Label(new Rect(Screen.width/1.312f, Screen.height/1.75f, 100, 30), "" + "Indicators", textDescription);
+			GUI.Label(new Rect(Screen.width/1.312f, Screen.height/1.75f, 100, 30), "Indicators", textDescription);
 			
-			des = new Color(0.2f, 0.3f, 0.4f);
 			textDescription.normal.textColor = des;
 			
 			textDescription.fontSize = Screen.width/70;
