@@ -480,10 +480,10 @@ public class garag : MonoBehaviour
 		{
 			//Garage, autoShow, color, upgrades,  wheels; 
 			
-			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/(10+4) ), "autoShow", topPanel);
+			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/14 ), "autoShow", topPanel);
 			
 			
-			GUI.Box(new Rect(Screen.width/1.3f,Screen.height/(10+4.5f), Screen.width/4.2f,Screen.height/1.2f ),"parameters", boxAutoShow);
+			GUI.Box(new Rect(Screen.width/1.3f,Screen.height/14.5f, Screen.width/4.2f,Screen.height/1.2f ),"parameters", boxAutoShow);
 			
 			// textDescription is a shared style, so colour and size are set again before each
 			// group of labels. Earlier groups would otherwise leak into later ones.
@@ -533,7 +533,7 @@ public class garag : MonoBehaviour
 			// technical level does nothing.
 			if(BuyCar == 0)
 			{
-				if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/(10+4) ),"buy", button))
+				if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/14 ),"buy", button))
 				{
 					click.Play();
 					
@@ -545,7 +545,7 @@ public class garag : MonoBehaviour
 				
 				GUI.Box(new Rect( Screen.width/7,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"Buy car for "+priceCar[indexCar]+" $ ?", buyBox);
 				
-				if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+				if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button))
 				{
 					// Both money and technical level are checked only at confirm time, not when
 					// the dialog opens.
@@ -571,7 +571,7 @@ public class garag : MonoBehaviour
 					
 				}	
 				
-				if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"no", button))
+				if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"no", button))
 				{
 					click.Play();
 					
@@ -582,7 +582,7 @@ public class garag : MonoBehaviour
 			}
 			
 			
-			if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.4f, Screen.width/5, Screen.height/(10+4) ),"close", button))
+			if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.4f, Screen.width/5, Screen.height/14 ),"close", button))
 			{
 				click.Play();
 				
@@ -598,9 +598,9 @@ public class garag : MonoBehaviour
 		
 		if(color)
 		{
-			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/(10+4) ), "color", topPanel);
+			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/14 ), "color", topPanel);
 			
-			GUI.Box(new Rect(Screen.width/1.3f,Screen.height/(10+4.5f), Screen.width/4.2f,Screen.height/1.2f ),"color / wheels", boxAutoShow);
+			GUI.Box(new Rect(Screen.width/1.3f,Screen.height/14.5f, Screen.width/4.2f,Screen.height/1.2f ),"color / wheels", boxAutoShow);
 			
 			if(color && !wheels)
 			{
@@ -676,7 +676,7 @@ public class garag : MonoBehaviour
 					{
 						GUI.Box(new Rect( Screen.width/7,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"Buy color for "+  1000 +" $ ?", buyBox);
 						
-						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button))
 						{
 							if(playerMoney >= 1000)
 							{
@@ -704,7 +704,7 @@ public class garag : MonoBehaviour
 						
 						GUI.Box(new Rect( Screen.width/7,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"set this color?", buyBox);
 						
-						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button))
 						{
 							
 								click.Play();
@@ -718,7 +718,7 @@ public class garag : MonoBehaviour
 					
 					
 					
-					if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"no", button))
+					if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"no", button))
 					{
 						click.Play();
 						
@@ -732,32 +732,32 @@ public class garag : MonoBehaviour
 				// always owned.
 				if(PlayerPrefs.GetInt("BuyColors_" + 1.ToString() + "_" + indexCar.ToString() ) == 0) 
 				{
-					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/3.82f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/3.82f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				
 				if(PlayerPrefs.GetInt("BuyColors_" + 2.ToString() + "_" + indexCar.ToString() ) == 0) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/5.6f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/5.6f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyColors_" + 3.ToString() + "_" + indexCar.ToString() ) == 0) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.273f,Screen.height/2.9f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.273f,Screen.height/2.9f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyColors_" + 4.ToString() + "_" + indexCar.ToString() ) == 0) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/2.33f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/2.33f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyColors_" + 5.ToString() + "_" + indexCar.ToString() ) == 0) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/2.9f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/2.9f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 
 			}
@@ -847,7 +847,7 @@ public class garag : MonoBehaviour
 						
 						GUI.Box(new Rect( Screen.width/7,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"Buy wheel for "+  1000  +" $ ?", buyBox);
 							
-						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button))
 						{
 							if (playerMoney >= 1000)
 							{
@@ -882,7 +882,7 @@ public class garag : MonoBehaviour
 						
 						GUI.Box(new Rect( Screen.width/7,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"set this wheel?", buyBox);
 						
-						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button))
+						if(GUI.Button(new Rect(Screen.width/5,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button))
 						{
 							click.Play();
 								
@@ -896,7 +896,7 @@ public class garag : MonoBehaviour
 						}	
 					}
 
-					if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"no", button))
+					if(GUI.Button(new Rect(Screen.width/2.36f,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"no", button))
 					{
 						click.Play();
 						
@@ -910,39 +910,39 @@ public class garag : MonoBehaviour
 				if(PlayerPrefs.GetInt("BuyWheel_" + 1.ToString()+ "_" + indexCar.ToString()) == 0 ) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/3.82f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/3.82f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				
 				if(PlayerPrefs.GetInt("BuyWheel_" + 2.ToString()+ "_" + indexCar.ToString()) == 0 ) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/5.6f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/5.6f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyWheel_" + 3.ToString()+ "_" + indexCar.ToString()) == 0 ) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.273f,Screen.height/2.9f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.273f,Screen.height/2.9f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyWheel_" + 4.ToString()+ "_" + indexCar.ToString()) == 0 ) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/2.33f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.175f,Screen.height/2.33f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 				
 				if(PlayerPrefs.GetInt("BuyWheel_" + 5.ToString()+ "_" + indexCar.ToString()) == 0 ) 
 				{
 					
-					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/2.9f, Screen.width/(10 + 6),Screen.height/(10 + 3)), "", blockPrice);
+					GUI.Box(new Rect(Screen.width/1.085f,Screen.height/2.9f, Screen.width/16,Screen.height/13), "", blockPrice);
 				}
 
 			}
 			
 			if(wheels == false)
 			{
-				if(GUI.Button(new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/(10+4) ),"wheels", button))
+				if(GUI.Button(new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/14 ),"wheels", button))
 				{
 					click.Play();
 					
@@ -952,7 +952,7 @@ public class garag : MonoBehaviour
 			
 			if(wheels)
 			{
-				if(GUI.Button(new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/(10+4) ),"color", button))
+				if(GUI.Button(new Rect(Screen.width/1.27f,Screen.height/1.6f, Screen.width/5, Screen.height/14 ),"color", button))
 				{
 					click.Play();
 					
@@ -962,7 +962,7 @@ public class garag : MonoBehaviour
 			
 			}
 			
-			if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.4f, Screen.width/5, Screen.height/(10+4) ),"close", button))
+			if(GUI.Button( new Rect(Screen.width/1.27f,Screen.height/1.4f, Screen.width/5, Screen.height/14 ),"close", button))
 			{
 				click.Play();
 				
@@ -979,11 +979,11 @@ public class garag : MonoBehaviour
 		{
 
 		
-			GUI.Box(new Rect(Screen.width/1.6f,Screen.height/(6*5), Screen.width/2.4f,Screen.height/1.3f ),"", BoxUpgradesPhon);
+			GUI.Box(new Rect(Screen.width/1.6f,Screen.height/30, Screen.width/2.4f,Screen.height/1.3f ),"", BoxUpgradesPhon);
 			
 			GUI.Box(new Rect(Screen.width/1.57f,Screen.height/14f, Screen.width/2.8f,Screen.height/2.5f ),"", elementsUpgrades);
 			   
-			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/(10+4) ), "upgrades", topPanel);
+			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/14 ), "upgrades", topPanel);
 			
 
 			
@@ -1084,7 +1084,7 @@ public class garag : MonoBehaviour
 
 			if(Up < 3)
 			{
-				if(GUI.Button(new Rect(Screen.width/1.55f,Screen.height/1.39f, Screen.width/5, Screen.height/(10+4) ),"buy", button))
+				if(GUI.Button(new Rect(Screen.width/1.55f,Screen.height/1.39f, Screen.width/5, Screen.height/14 ),"buy", button))
 				{
 					// Money is checked before the confirm dialog opens, and again at "yes" below,
 					// since another kind with a higher price may be selected in between.
@@ -1099,7 +1099,7 @@ public class garag : MonoBehaviour
 				{
 					GUI.Box(new Rect( Screen.width/10,Screen.height/4, Screen.width/2, Screen.height/2.5f ),"Buy upgrades for "+  priceUp  +" $ ?", buyBox);
 					
-					if(GUI.Button(new Rect(Screen.width/7,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"yes", button) && playerMoney >= priceUp)
+					if(GUI.Button(new Rect(Screen.width/7,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"yes", button) && playerMoney >= priceUp)
 					{
 						click.Play();
 						
@@ -1149,7 +1149,7 @@ public class garag : MonoBehaviour
 						
 					}
 					
-					if(GUI.Button(new Rect(Screen.width/2.6f,Screen.height/1.8f, Screen.width/6, Screen.height/(10+6) ),"no", button))
+					if(GUI.Button(new Rect(Screen.width/2.6f,Screen.height/1.8f, Screen.width/6, Screen.height/16 ),"no", button))
 					{
 						click.Play();
 						
@@ -1161,7 +1161,7 @@ public class garag : MonoBehaviour
 			
 			button.normal.textColor = Color.white;
 			
-			if(GUI.Button( new Rect(Screen.width/1.16f,Screen.height/1.39f, Screen.width/ 8, Screen.height/(10+4) ),"close", button))
+			if(GUI.Button( new Rect(Screen.width/1.16f,Screen.height/1.39f, Screen.width/ 8, Screen.height/14 ),"close", button))
 			{
 				click.Play();
 				
@@ -1176,12 +1176,12 @@ public class garag : MonoBehaviour
 		}
 		else
 		{
-			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/(10+4) ), "Garage", topPanel);
+			GUI.Box(new Rect(0, 0, Screen.width,Screen.height/14 ), "Garage", topPanel);
 
 		}
 
 		
-		GUI.Box(new Rect(0, Screen.height/1.25f, Screen.width,Screen.height/(10/2) ), "", downPanel);
+		GUI.Box(new Rect(0, Screen.height/1.25f, Screen.width,Screen.height/5 ), "", downPanel);
 
 		
 		// A sound value of 0 shows the "on" button, and tapping it stores 1. A value of 1 shows
@@ -1189,14 +1189,14 @@ public class garag : MonoBehaviour
 		// listener's volume.
 		if(PlayerPrefs.GetInt("sound") == 0)
 		{
-			if(GUI.Button(new Rect(Screen.width*0.01f,Screen.height*0.005f, Screen.width/(10 + 12), Screen.height/(10+7) ), "", soundOn))
+			if(GUI.Button(new Rect(Screen.width*0.01f,Screen.height*0.005f, Screen.width/22, Screen.height/17 ), "", soundOn))
 			{
 					PlayerPrefs.SetInt("sound", 1);
 			}
 		}
 		else
 		{
-			if(GUI.Button(new Rect(Screen.width*0.01f,Screen.height*0.005f, Screen.width/(10 + 12), Screen.height/(10+7) ), "", soundOff))
+			if(GUI.Button(new Rect(Screen.width*0.01f,Screen.height*0.005f, Screen.width/22, Screen.height/17 ), "", soundOff))
 			{
 				click.Play();
 				
@@ -1205,13 +1205,13 @@ public class garag : MonoBehaviour
 
 		}
 		
-		if(GUI.Button(new Rect(Screen.width/(10/1), Screen.height*0.005f, Screen.width/(10 + 16) , Screen.height/(10+7) ), "", vk))
+		if(GUI.Button(new Rect(Screen.width/10, Screen.height*0.005f, Screen.width/26 , Screen.height/17 ), "", vk))
 		{
 			click.Play();
 			Application.OpenURL("http://vk.com/share.php?url="+ApplicationLink+"&title="+Title+"&description="+Description);
 		}
 		
-		if(GUI.Button(new Rect(Screen.width/6.5f, Screen.height*0.005f, Screen.width/(10 + 16) , Screen.height/(10+7) ), "", twitter))
+		if(GUI.Button(new Rect(Screen.width/6.5f, Screen.height*0.005f, Screen.width/26 , Screen.height/17 ), "", twitter))
 		{
 			click.Play();
 			// Each query value is URL-escaped so that spaces and reserved characters survive in
@@ -1230,8 +1230,8 @@ public class garag : MonoBehaviour
 		
 		// The technical ratio is shown rounded to one decimal place, for example 0.56 displays as
 		// 0.6.
-		GUI.Box(new Rect(Screen.width/1.795f, Screen.height/1.195f, Screen.width/4.0f, Screen.height/(10+6) ), "- "+ Mathf.Round(indikatorUp*10)/10.0f+" -" , indikator );
-		GUI.Box(new Rect(Screen.width/1.795f, Screen.height/1.07f, Screen.width/4.0f, Screen.height/(10+6) ), "- "+ Mathf.Round(playerLVL)+" -" , indikator );
+		GUI.Box(new Rect(Screen.width/1.795f, Screen.height/1.195f, Screen.width/4.0f, Screen.height/16 ), "- "+ Mathf.Round(indikatorUp*10)/10.0f+" -" , indikator );
+		GUI.Box(new Rect(Screen.width/1.795f, Screen.height/1.07f, Screen.width/4.0f, Screen.height/16 ), "- "+ Mathf.Round(playerLVL)+" -" , indikator );
 		
 		GUI.Label(new Rect(Screen.width/1.67f, Screen.height/1.23f, 100, 30), "technical level", textDesc);
 		GUI.Label(new Rect(Screen.width/1.63f, Screen.height/1.098f, 100, 30), "player level", textDesc);

@@ -20,7 +20,7 @@ public class selectMap : MonoBehaviour
 	
 	void OnGUI ()
 	{
-		GUI.Box (new Rect (0, 0, Screen.width, Screen.height / (10 + 4)), "select track", topPanel);
+		GUI.Box (new Rect (0, 0, Screen.width, Screen.height / 14), "select track", topPanel);
 		
 		// Eight tracks a row, six rows: tracks 1 to 48, where VehicleControl's bands end.
 		for (int i = 0; i < 48; i++) {
@@ -33,7 +33,7 @@ public class selectMap : MonoBehaviour
 			}
 		}
 		
-		if (GUI.Button (new Rect (Screen.width / 1.27f, Screen.height / 1.15f, Screen.width / 5, Screen.height / (10 + 4)), "garage", button)) {
+		if (GUI.Button (new Rect (Screen.width / 1.27f, Screen.height / 1.15f, Screen.width / 5, Screen.height / 14), "garage", button)) {
 			click.Play ();
 			
 			Application.LoadLevel ("garag");
