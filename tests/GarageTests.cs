@@ -16,7 +16,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G1_arrows_wrap_save_the_car_and_show_its_figures ()
+	public void arrows_wrap_save_the_car_and_show_its_figures ()
 	{
 		Play.Level ("garag");
 		Play.Press ("", "selectCarL");
@@ -35,7 +35,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G2_a_car_is_bought_only_with_the_money_and_the_technical_level ()
+	public void a_car_is_bought_only_with_the_money_and_the_technical_level ()
 	{
 		Play.Level ("garag");
 		Assert.Equal (1, PlayerPrefs.GetInt ("BuyCar_0"));
@@ -74,7 +74,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G3_colours_cost_1000_once_and_show_on_the_car ()
+	public void colours_cost_1000_once_and_show_on_the_car ()
 	{
 		Play.Level ("garag");
 		Bar (1);
@@ -99,7 +99,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G4_wheels_cost_1000_once_and_are_set_for_free_after ()
+	public void wheels_cost_1000_once_and_are_set_for_free_after ()
 	{
 		Play.Level ("garag");
 		Bar (1);
@@ -120,7 +120,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G5_upgrades_rise_in_price_stop_at_level_3_and_add_to_the_car ()
+	public void upgrades_rise_in_price_stop_at_level_3_and_add_to_the_car ()
 	{
 		Play.Level ("garag");
 		Bar (2);
@@ -157,7 +157,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G6_experience_raises_the_player_level_and_the_bars_show_both_levels ()
+	public void experience_raises_the_player_level_and_the_bars_show_both_levels ()
 	{
 		Play.Level ("garag", () => {
 			PlayerPrefs.SetFloat ("playerExperience", 1300);
@@ -172,7 +172,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G7_the_sound_button_mutes_and_unmutes_the_listener ()
+	public void the_sound_button_mutes_and_unmutes_the_listener ()
 	{
 		Play.Level ("garag");
 		Play.Press ("", "soundOn");
@@ -184,7 +184,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G8_share_and_more_games_open_their_urls ()
+	public void share_and_more_games_open_their_urls ()
 	{
 		Play.Level ("garag");
 		Play.Press ("", "vk");
@@ -195,7 +195,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G9_only_an_owned_car_goes_racing ()
+	public void only_an_owned_car_goes_racing ()
 	{
 		Play.Level ("garag");
 		Play.Press ("", "selectCarR");
@@ -211,7 +211,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G10_escape_quits ()
+	public void escape_quits ()
 	{
 		Play.Level ("garag");
 		Engine.Key (KeyCode.Escape);
@@ -219,7 +219,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void G11_the_camera_eases_to_the_point_of_each_panel ()
+	public void the_camera_eases_to_the_point_of_each_panel ()
 	{
 		Play.Level ("garag");
 		Transform cam = Engine.Find ("Main Camera").transform;

@@ -53,7 +53,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void M1_a_track_chosen_from_the_garage_sets_Track_and_level_and_pays_by_them ()
+	public void a_track_chosen_from_the_garage_sets_Track_and_level_and_pays_by_them ()
 	{
 		Play.Level ("garag", () => PlayerPrefs.SetInt ("playerLVL", 1));
 		Play.Press ("", "clearButton", 3);
@@ -65,7 +65,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R1_the_chosen_car_and_a_bot_take_part ()
+	public void the_chosen_car_and_a_bot_take_part ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetInt ("indexCar", 3));
 		Assert.Equal (new[] { 3 }, Enumerable.Range (0, 10).Where (i => Engine.IsActive (Engine.Find ("car_" + i))));
@@ -73,7 +73,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R2_wheels_and_torque_follow_the_garage_and_the_track ()
+	public void wheels_and_torque_follow_the_garage_and_the_track ()
 	{
 		Play.Level ("track_1", () => {
 			PlayerPrefs.SetInt ("indexCar", 2);
@@ -91,7 +91,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R3_the_drive_step_eases_the_engine_drives_the_back_wheels_and_sounds ()
+	public void the_drive_step_eases_the_engine_drives_the_back_wheels_and_sounds ()
 	{
 		Play.Level ("track_1");
 		VehicleControl car = Car ("car_0");
@@ -118,7 +118,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R4_a_hud_press_shifts_once_and_scores_the_red_and_green_frames ()
+	public void a_hud_press_shifts_once_and_scores_the_red_and_green_frames ()
 	{
 		Play.Level ("track_1");
 		VehicleControl car = Car ("car_0");
@@ -151,7 +151,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R5_nitro_lasts_its_bought_seconds_and_nothing_without_it ()
+	public void nitro_lasts_its_bought_seconds_and_nothing_without_it ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetFloat ("nitro_0", 2));
 		VehicleControl car = Car ("car_0");
@@ -170,7 +170,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R5_slowing_halves_time_for_its_bought_seconds_and_ends_with_the_race ()
+	public void slowing_halves_time_for_its_bought_seconds_and_ends_with_the_race ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetFloat ("slowing_0", 1));
 		VehicleControl car = Car ("car_0");
@@ -201,7 +201,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R6_the_bot_shifts_past_its_rpm_and_speed_thresholds ()
+	public void the_bot_shifts_past_its_rpm_and_speed_thresholds ()
 	{
 		Play.Level ("track_1");
 		VehicleControl bot = Car ("bot_0");
@@ -224,7 +224,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R7_the_automatic_gearbox_shifts_up_at_once_and_down_after_a_second ()
+	public void the_automatic_gearbox_shifts_up_at_once_and_down_after_a_second ()
 	{
 		Play.Level ("track_1");
 		VehicleControl car = Car ("car_0");
@@ -240,7 +240,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R8_each_car_keeps_its_lane_and_heading ()
+	public void each_car_keeps_its_lane_and_heading ()
 	{
 		Play.Level ("track_1");
 		Transform car = Engine.Find ("car_0").transform, bot = Engine.Find ("bot_0").transform;
@@ -253,7 +253,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R9_the_race_time_runs_until_the_finish_and_shows_on_the_summary ()
+	public void the_race_time_runs_until_the_finish_and_shows_on_the_summary ()
 	{
 		Play.Level ("track_1");
 		Engine.Frames (49);
@@ -264,7 +264,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R10_a_win_pays_the_prize_and_the_gap_the_first_time_and_less_after ()
+	public void a_win_pays_the_prize_and_the_gap_the_first_time_and_less_after ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetInt ("Track", 5));
 		Race ("car_0", "bot_0", 1.23f);
@@ -282,7 +282,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R10_a_loss_pays_less_and_never_completes_the_track ()
+	public void a_loss_pays_less_and_never_completes_the_track ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetInt ("Track", 6));
 		Race ("bot_0", "car_0", 1.23f);
@@ -299,7 +299,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R11_the_camera_follows_the_chosen_car_and_swings_after_3_s ()
+	public void the_camera_follows_the_chosen_car_and_swings_after_3_s ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetInt ("indexCar", 2));
 		Transform cam = Engine.Find ("Main Camera").transform;
@@ -313,7 +313,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R12_C_cycles_the_cameras_with_one_enabled ()
+	public void C_cycles_the_cameras_with_one_enabled ()
 	{
 		Play.Level ("track_1");
 		Camera main = Play.Get<Camera> ("Main Camera"), second = Play.Get<Camera> ("Camera 2");
@@ -324,7 +324,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R13_the_finish_camera_takes_over_on_its_trigger ()
+	public void the_finish_camera_takes_over_on_its_trigger ()
 	{
 		Play.Level ("track_1");
 		Engine.Trigger (Engine.Find ("camFin"), Play.Get<Collider> ("car_0"));
@@ -332,7 +332,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void R14_the_race_car_shows_its_colour ()
+	public void the_race_car_shows_its_colour ()
 	{
 		Play.Level ("track_1", () => PlayerPrefs.SetInt ("idColor_0", 5));
 		Assert.Equal (Color.red, Child ("car_0", "body").GetComponent<Renderer> ().material.color);

@@ -5,7 +5,7 @@ using Xunit;
 public class SceneryTests
 {
 	[Fact]
-	public void R15_a_crash_plays_one_of_its_clips_where_it_stands_and_the_label_shows ()
+	public void a_crash_plays_one_of_its_clips_where_it_stands_and_the_label_shows ()
 	{
 		Play.Level ("track_1");
 		Engine.Trigger (Engine.Find ("barrier"), Play.Get<Collider> ("car_0"));
@@ -17,7 +17,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void R16_a_skidmark_goes_after_its_life_time ()
+	public void a_skidmark_goes_after_its_life_time ()
 	{
 		Play.Level ("track_1");
 		Engine.Frames (45);
@@ -27,7 +27,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void R17_water_tiles_pass_each_enabled_camera_to_the_reflection_and_the_water ()
+	public void water_tiles_pass_each_enabled_camera_to_the_reflection_and_the_water ()
 	{
 		Play.Level ("track_1");
 		Camera main = Play.Get<Camera> ("Main Camera"), second = Play.Get<Camera> ("Camera 2");
@@ -45,7 +45,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void R18_the_cubemap_generator_goes_at_start_and_the_node_container_stays ()
+	public void the_cubemap_generator_goes_at_start_and_the_node_container_stays ()
 	{
 		Play.Level ("track_1");
 		Assert.Null (Engine.Find ("cubemap"));
@@ -60,7 +60,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void R19_the_trailer_sets_its_mass_moves_its_leg_brakes_and_grips ()
+	public void the_trailer_sets_its_mass_moves_its_leg_brakes_and_grips ()
 	{
 		Play.Level ("track_1");
 		TrailerControl trailer = Play.Get<TrailerControl> ("trailer");
@@ -100,7 +100,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void R20_the_centre_of_mass_gizmo_draws_only_when_on_and_not_playing ()
+	public void the_centre_of_mass_gizmo_draws_only_when_on_and_not_playing ()
 	{
 		Play.Level ("track_1");
 		VehicleControl car = Play.Get<VehicleControl> ("car_0");
