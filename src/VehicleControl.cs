@@ -443,19 +443,16 @@ public class VehicleControl : MonoBehaviour {
                 // Scoring reads currentGear before ShiftUp increments it, so this order must stay.
                 // Clearing the flag makes one press give one shift.
                 VehicleGUI.gearstUP = false;
-                // In top gear ShiftUp refuses, and no torque is added.
-                if (currentGear < gears.Length - 1)
-                {
-                    ShiftUp();
+                // In top gear ShiftUp refuses and returns false, so no torque is added.
+                if (ShiftUp())
                     torque = torque + (speed / (currentGear - 1));
-                }
             }
     
         }
 	}
 	
 	// Adjust transmission gear and engine sound pitch, etc
-	public void ShiftUp() {
+	public bool ShiftUp() {
         float _time = Time.timeSinceLevelLoad;
 
         if (currentGear < gears.Length - 1) 
@@ -467,7 +464,9 @@ public class VehicleControl : MonoBehaviour {
             // An upshift blocks ShiftDown for 1 s, while a downshift blocks it for only 0.1 s.
             // ShiftUp itself never checks the delay.
             shiftDelay = _time + 1;
+            return true;
 		}
+		return false;
 	}
     public void ShiftDown()
     {
